@@ -1,7 +1,5 @@
-// The start: plays the part of the Unity host and of the scene file. It builds the scene's objects
-// and sets their inspector fields, then runs frames about 30 a second and hands the commands read
-// from standard input, one a line, to the scripts: show, click X, rightclick X, type X TEXT,
-// key KEY, wait SECONDS. Its first argument, if given, is the data folder.
+// The start, in place of the Unity host and the scene file: builds the scene, sets its inspector
+// fields, runs frames and hands the commands on standard input to the scripts (README).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -77,26 +75,12 @@ Button("CatchUp", dashBoard, game.ComingSoon);
 Button("Logout", dashBoard, game.Logout);
 
 var channels = Panel("ChannelsPanel", "channelListPanel");
-Button("ChannelSearch", channels, game.ShowHideSearchBox);
-var search = Field("SearchBox", channels);
-search.onValueChanged.AddListener(game.SearchBoxKeyPress);
-search.gameObject.SetActive(false);
-Set(ui, "searchBox", search.gameObject);
-Set(screens, "channelSearchInput", search);
-Set(screens, "channelContent", Obj("Channels", channels).transform);
-Button("ChannelsBack", channels, screens.ShowDashBoard);
+Rows(channels, "Channel", game.ShowHideSearchBox, game.SearchBoxKeyPress);
 (game.vlcPlayerObj, game.vlcPlayer, game.FullScreenExitIndicator_Live) = Player("Live", channels);
 
 var movies = Panel("MoviesPanel", "movieListPanel");
 Set(screens, "headingTxt", Label("Heading", movies));
-Button("MovieSearch", movies, game.ShowHideSearchBoxMovie);
-var movieSearch = Field("MovieSearchBox", movies);
-movieSearch.onValueChanged.AddListener(game.MovieSearchBoxKeyPress);
-movieSearch.gameObject.SetActive(false);
-Set(ui, "movieSearchBox", movieSearch.gameObject);
-Set(screens, "movieSearchInput", movieSearch);
-Set(screens, "movieContent", Obj("MovieRows", movies).transform);
-Button("MoviesBack", movies, screens.ShowDashBoard);
+Rows(movies, "Movie", game.ShowHideSearchBoxMovie, game.MovieSearchBoxKeyPress);
 
 var movieInfo = Panel("MovieInfoPanel", "movieInfoPanel");
 foreach (string name in new[] { "Name", "Genre", "Plot", "ReleaseDate", "Rating", "Duration" })
@@ -213,6 +197,19 @@ Button Button(string name, GameObject parent, UnityAction onClick)
 }
 
 InputField Field(string name, GameObject parent) => Obj(name, parent).AddComponent<InputField>();
+
+// A list panel's search toggle, search box, rows and back button.
+void Rows(GameObject panel, string type, UnityAction toggle, UnityAction keyPress)
+{
+    Button(type + "Search", panel, toggle);
+    var search = Field(type + "SearchBox", panel);
+    search.onValueChanged.AddListener(keyPress);
+    search.gameObject.SetActive(false);
+    Set(ui, type.ToLower() + "SearchBox", search.gameObject);
+    Set(screens, type.ToLower() + "SearchInput", search);
+    Set(screens, type.ToLower() + "Content", Obj(type + "Rows", panel).transform);
+    Button(type + "sBack", panel, screens.ShowDashBoard);
+}
 
 (GameObject, PlayVLC, GameObject) Player(string type, GameObject parent)
 {

@@ -17,30 +17,23 @@ public class APIhandler : MonoBehaviour
 
     public void Login_Method(string userName, string password, string link, string nickName)
     {
-        StartCoroutine(Login(userName, password, link, nickName));
-    }
-
-    IEnumerator Login(string userName, string password, string link, string nickName)
-    {
         Loader.Instance.LoaderActivation();
-        string text = null;
-        yield return Request(APIURL(link, userName, password, ""), result => text = result);
-        if (text == null)
-            yield break;
-        Loader.Instance.Loaderdeactivation();
-
-        USERDATA userdata = JsonConvert.DeserializeObject<USERDATA>(text);
-        if (userdata.user_info.auth != 1)
+        StartCoroutine(Request(APIURL(link, userName, password, ""), text =>
         {
-            ErrorManager.Instance.showError(ErrorManager.Instance.LoginError_TokenMsgFailed);
-            yield break;
-        }
-        userdata.user_info.nickName = nickName;
-        var UserData = DataHandler.GetUsersdata();
-        UserData[userdata.user_info.username] = userdata;
-        DataHandler.SaveUsersdata(UserData);
-        PlayerPrefs.SetInt("PlayerLoginOnce", 1);
-        GameController.Instance.Call_LoginSuccessful();
+            Loader.Instance.Loaderdeactivation();
+            USERDATA userdata = JsonConvert.DeserializeObject<USERDATA>(text);
+            if (userdata.user_info.auth != 1)
+            {
+                ErrorManager.Instance.showError(ErrorManager.Instance.LoginError_TokenMsgFailed);
+                return;
+            }
+            userdata.user_info.nickName = nickName;
+            var UserData = DataHandler.GetUsersdata();
+            UserData[userdata.user_info.username] = userdata;
+            DataHandler.SaveUsersdata(UserData);
+            PlayerPrefs.SetInt("PlayerLoginOnce", 1);
+            GameController.Instance.Call_LoginSuccessful();
+        }));
     }
 
     public void GetUserChannels(string userName, string password, string URL)
@@ -52,13 +45,11 @@ public class APIhandler : MonoBehaviour
     {
         string[] actions = { "get_live_categories", "get_live_streams", "get_vod_categories", "get_vod_streams", "get_series_categories", "get_series" };
         var texts = new List<string>();
-        foreach (string action in actions)
+        for (int i = 0; i < actions.Length; i++)
         {
-            string text = null;
-            yield return Request(APIURL(URL, userName, password, "&action=" + action), result => text = result);
-            if (text == null)
+            yield return Request(APIURL(URL, userName, password, "&action=" + actions[i]), texts.Add);
+            if (texts.Count == i)
                 yield break;
-            texts.Add(text);
         }
 
         ServerAPIDATA channels = new ServerAPIDATA
@@ -79,30 +70,22 @@ public class APIhandler : MonoBehaviour
 
     public IEnumerator Movie_Info(string streamId)
     {
-        string text = null;
-        yield return Request(CurrentUserURL("&action=get_vod_info&vod_id=" + streamId), result => text = result);
-        if (text == null)
-            yield break;
-        GameController.Instance.currentMovieInfo = JsonConvert.DeserializeObject<Movie_INFO>(text);
-        GameController.Instance.Call_MovieInfoGetSuccesFully();
-        Loader.Instance.Loaderdeactivation();
+        return Request(CurrentUserURL("&action=get_vod_info&vod_id=" + streamId), text =>
+        {
+            GameController.Instance.currentMovieInfo = JsonConvert.DeserializeObject<Movie_INFO>(text);
+            GameController.Instance.Call_MovieInfoGetSuccesFully();
+            Loader.Instance.Loaderdeactivation();
+        });
     }
 
     void GetSeriesInfo()
     {
-        StartCoroutine(Series_Info(GameController.Instance.currentAvailableChannel_Stream.series_id));
-    }
-
-    IEnumerator Series_Info(int seriesId)
-    {
-        string text = null;
-        yield return Request(CurrentUserURL("&action=get_series_info&series_id=" + seriesId), result => text = result);
-        if (text != null)
-            GetComponent<ScreenHandler>().CreateSeasonList(JsonConvert.DeserializeObject<SeriesInfo>(text));
+        string url = CurrentUserURL("&action=get_series_info&series_id=" + GameController.Instance.currentAvailableChannel_Stream.series_id);
+        StartCoroutine(Request(url, text => GetComponent<ScreenHandler>().CreateSeasonList(JsonConvert.DeserializeObject<SeriesInfo>(text))));
     }
 
     /// <summary>
-    /// On a failed request the loader is hidden and the error shown, and onResult is not called.
+    /// A failed request hides the loader and shows its error instead of calling onResult.
     /// </summary>
     IEnumerator Request(string url, Action<string> onResult)
     {

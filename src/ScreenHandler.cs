@@ -75,7 +75,7 @@ public class ScreenHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// The category lists are closed first, so none lists an account's channels before they are read.
+    /// Closes the category lists first, so none lists channels before the account's are read.
     /// </summary>
     public void ShowDashBoard()
     {
@@ -95,16 +95,9 @@ public class ScreenHandler : MonoBehaviour
         iptv.gameObject.SetActive(false);
         OpenPanel(movieListPanel);
         currentCategory = category;
-        if (typeOfChannels == TypeOfChannels.Series)
-        {
-            SetHeading("SERIES");
-            Call_CreateSeriesStreambyCategory();
-        }
-        else
-        {
-            SetHeading("MOVIES");
-            Call_CreateMovieListbyCategory();
-        }
+        SetHeading(typeOfChannels == TypeOfChannels.Series ? "SERIES" : "MOVIES");
+        // Lists the category by its heading.
+        GameController.Instance.MovieSearchBoxKeyPress();
     }
 
     public void Call_CreateMovieListbyCategory()
@@ -160,8 +153,7 @@ public class ScreenHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Replaces the rows of content with one per item whose name holds the search box's text, in
-    /// any case; a null search box keeps every item.
+    /// A row per item whose name holds the search box's text, in any case; no box keeps all.
     /// </summary>
     void CreateList<T>(Transform content, InputField searchInput, IEnumerable<T> items, Func<T, string> rowName, Action<T> onClick)
     {

@@ -14,7 +14,7 @@ public class UIController : MonoBehaviour
     [SerializeField] private GameObject manageUserButton;
     [SerializeField] private Text loggedInTxt;
     [SerializeField] private Text expDateTxt;
-    [SerializeField] private GameObject searchBox;
+    [SerializeField] private GameObject channelSearchBox;
     [SerializeField] private GameObject movieSearchBox;
 
     [HideInInspector] public bool blnSearch;
@@ -89,7 +89,7 @@ public class UIController : MonoBehaviour
 
     public void ShowHideSearchBox(bool show)
     {
-        searchBox.SetActive(show);
+        channelSearchBox.SetActive(show);
     }
 
     public void ShowHideMovieSearchBox(bool show)
@@ -102,7 +102,7 @@ public class UIController : MonoBehaviour
     /// </summary>
     public void ClearChannelSearchBox()
     {
-        searchBox.GetComponent<InputField>().text = string.Empty;
+        channelSearchBox.GetComponent<InputField>().text = string.Empty;
         movieSearchBox.GetComponent<InputField>().text = string.Empty;
     }
 }

@@ -44,20 +44,20 @@ public sealed class App : IDisposable
         Do(click + " " + Do().Split('\n').First(l => l.Contains(text)).Trim().Split(' ')[0], "wait 0.5");
 
     public string LogIn(string link, string user, string password, string nickName) =>
-        Do("type UserName " + user, "type Password " + password, "type Link " + link, "type NickName " + nickName, "click Login", "wait 0.5");
+        Do("type UserName " + user, "type Password " + password, "type Link " + link, "type NickName " + nickName, "click Login", "wait 1");
 
     /// <summary>Signs in to the panel as alice and opens her account.</summary>
     public static App SignedIn(Panel panel)
     {
         var app = new App();
         app.LogIn(panel.Link, "alice", "alice-pass", "Home");
-        app.Do("click Nickname", "wait 0.5");
+        app.Do("click Nickname", "wait 1");
         return app;
     }
 
-    public bool Ends(params string[] commands)
+    public bool Ends(string command)
     {
-        foreach (string command in commands) process.StandardInput.WriteLine(command);
+        process.StandardInput.WriteLine(command);
         return process.WaitForExit(10000);
     }
 

@@ -198,8 +198,6 @@ namespace UnityEngine
         public static void RunFrame(float deltaTime)
         {
             time += deltaTime;
-            Input.down = Input.pressed;
-            Input.pressed = new HashSet<KeyCode>();
             Roots.ToList().ForEach(Activate);
             foreach (MonoBehaviour b in Active().Where(b => !b.started).ToList())
             {
@@ -214,9 +212,11 @@ namespace UnityEngine
                 objects.Remove(go);
             }
             destroyed.Clear();
+            Input.down.Clear();
         }
 
-        public static void PressKey(KeyCode key) => Input.pressed.Add(key);
+        /// <summary>The key is down for the next frame.</summary>
+        public static void PressKey(KeyCode key) => Input.down.Add(key);
 
         /// <summary>An exception is printed and the frame goes on, as in Unity.</summary>
         public static T Call<T>(Func<T> call)

@@ -63,9 +63,8 @@ namespace UnityEngine
 
     public static class Input
     {
-        internal static HashSet<KeyCode> down = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>();
+        internal static HashSet<KeyCode> down = new HashSet<KeyCode>();
 
-        /// <summary>True during the frame after the host pressed the key.</summary>
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
     }
 
