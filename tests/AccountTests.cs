@@ -4,6 +4,13 @@ using Xunit;
 
 public class AccountTests
 {
+    static string LogInBoth(App app, Panel panel)
+    {
+        app.LogIn(panel.Link, "alice", "alice-pass", "Home");
+        app.Do("click AddAccount");
+        return app.LogIn(panel.Link, "bob", "bob-pass", "Office");
+    }
+
     [Fact]
     public void FirstStartShowsLoginWithoutManageAccounts()
     {
@@ -43,9 +50,7 @@ public class AccountTests
     {
         using var panel = new Panel();
         using var app = new App();
-        app.LogIn(panel.Link, "alice", "alice-pass", "Home");
-        app.Do("click AddAccount");
-        string screen = app.LogIn(panel.Link, "bob", "bob-pass", "Office");
+        string screen = LogInBoth(app, panel);
         Assert.Equal(2, Regex.Matches(screen, "AccountRow").Count);
         Assert.Contains("Nickname: Home", screen);
         Assert.Contains("Url: URL : 127.0.0.1", screen);
@@ -80,9 +85,7 @@ public class AccountTests
     {
         using var panel = new Panel();
         using var app = new App();
-        app.LogIn(panel.Link, "alice", "alice-pass", "Home");
-        app.Do("click AddAccount");
-        app.LogIn(panel.Link, "bob", "bob-pass", "Office");
+        LogInBoth(app, panel);
         app.Click("Nickname: Home");
         string screen = app.Do("click Logout");
         Assert.DoesNotContain("Home", screen);
