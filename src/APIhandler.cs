@@ -12,7 +12,7 @@ public class APIhandler : MonoBehaviour
 {
     private void Start()
     {
-        GameController.Instance.SeiesInfoGetSuccessFully += GetSeriesInfo;
+        GameController.Instance.SeriesInfoGetSuccessfully += GetSeriesInfo;
     }
 
     public void Login_Method(string userName, string password, string link, string nickName)
@@ -73,7 +73,7 @@ public class APIhandler : MonoBehaviour
         return Request(CurrentUserURL("&action=get_vod_info&vod_id=" + streamId), text =>
         {
             GameController.Instance.currentMovieInfo = JsonConvert.DeserializeObject<Movie_INFO>(text);
-            GameController.Instance.Call_MovieInfoGetSuccesFully();
+            GameController.Instance.Call_MovieInfoGetSuccessfully();
             Loader.Instance.Loaderdeactivation();
         });
     }

@@ -45,8 +45,8 @@ public class GameController : MonoBehaviour
 
     public Movie_INFO currentMovieInfo;
 
-    public event GameHandler MovieInfoGetSuccesFully;
-    public event GameHandler SeiesInfoGetSuccessFully;
+    public event GameHandler MovieInfoGetSuccessfully;
+    public event GameHandler SeriesInfoGetSuccessfully;
     public string currentDeleteUser;
     public GameObject logout;
     private void Awake()
@@ -218,11 +218,11 @@ public class GameController : MonoBehaviour
 		}
 	}
 
-    public void Call_MovieInfoGetSuccesFully()
+    public void Call_MovieInfoGetSuccessfully()
     {
-        if (MovieInfoGetSuccesFully != null)
+        if (MovieInfoGetSuccessfully != null)
         {
-            MovieInfoGetSuccesFully();
+            MovieInfoGetSuccessfully();
         }
     }
 
@@ -257,9 +257,9 @@ public class GameController : MonoBehaviour
     {
         Loader.Instance.LoaderActivation();
         ScreenHandlerInstance.StopAllCoroutines();
-        if(SeiesInfoGetSuccessFully != null)
+        if(SeriesInfoGetSuccessfully != null)
         {
-            SeiesInfoGetSuccessFully();
+            SeriesInfoGetSuccessfully();
         }
         Loader.Instance.Loaderdeactivation(2f);
     }

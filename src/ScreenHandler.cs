@@ -43,7 +43,7 @@ public class ScreenHandler : MonoBehaviour
     private void Start()
     {
         GameController.Instance.LoginSuccessful += LoginSuccessful;
-        GameController.Instance.MovieInfoGetSuccesFully += ShowMovieInfo;
+        GameController.Instance.MovieInfoGetSuccessfully += ShowMovieInfo;
     }
 
     void OpenPanel(GameObject panel)
