@@ -9,7 +9,7 @@ public class DataHandler : MonoBehaviour
     /// Overwrites the whole account file with the given dictionary, so callers must pass every
     /// account they want to keep.
     /// </summary>
-    public static void SaveUsersdata(Dictionary<string, USERDATA> report)
+    public static void SaveUsersdata(Dictionary<string, USERDATA> usersData)
     {
         string root_path = Application.persistentDataPath + "/";
         string path = Path.Combine(root_path, "USERDATA.bin");
@@ -17,7 +17,7 @@ public class DataHandler : MonoBehaviour
         using (Stream stream = File.Open(path, FileMode.Create))
         {
             BinaryFormatter bformatter = new BinaryFormatter();
-            bformatter.Serialize(stream, report);
+            bformatter.Serialize(stream, usersData);
 
         }
     }
@@ -49,7 +49,7 @@ public class DataHandler : MonoBehaviour
 
     //SAVING THE CHANNEL INFORMATION
 
-    public static void SaveUsers_ChannelInfo(Dictionary<string, ServerAPIDATA> report)
+    public static void SaveUsers_ChannelInfo(Dictionary<string, ServerAPIDATA> channelInfo)
     {
         string root_path = Application.persistentDataPath;
         string path = Path.Combine(root_path, "USERCHANNELDATA.bin");
@@ -57,7 +57,7 @@ public class DataHandler : MonoBehaviour
         using (Stream stream = File.Open(path, FileMode.Create))
         {
             BinaryFormatter bformatter = new BinaryFormatter();
-            bformatter.Serialize(stream, report);
+            bformatter.Serialize(stream, channelInfo);
 
         }
     }
