@@ -14,7 +14,7 @@ public class ErrorManager : MonoBehaviour
     public string AskQuestionError;
     public string LoginError_TokenMsgFailed;
 
-    string LoginError_notFillCredinitial = "Please Enter The Credentials !!";
+    string LoginError_notFillCredential = "Please Enter The Credentials !!";
     private void Awake()
     {
         Instance = this;

@@ -68,7 +68,7 @@ public class GameController : MonoBehaviour
         if (!PlayerPrefs.HasKey("PlayerLoginOnce"))
         {
             GetComponent<ScreenHandler>().OpenLoginPanel();
-            UIControllerInstance.ManageUserVisiablity(false);
+            UIControllerInstance.ManageUserVisibility(false);
             PlayerPrefs.SetInt("PlayerLoginOnce", 0);
         }
         if (PlayerPrefs.GetInt("PlayerLoginOnce") == 1)
@@ -78,19 +78,19 @@ public class GameController : MonoBehaviour
             if (DataHandler.GetUsersdata().Count > 0)
             {
                 GetComponent<ScreenHandler>().LoginSuccessful();
-                UIControllerInstance.ManageUserVisiablity(true);
+                UIControllerInstance.ManageUserVisibility(true);
             }
             else
             {
                 GetComponent<ScreenHandler>().OpenLoginPanel();
                 PlayerPrefs.SetInt("PlayerLoginOnce", 0);
-                UIControllerInstance.ManageUserVisiablity(false);
+                UIControllerInstance.ManageUserVisibility(false);
             }
         }
         else
         {
             GetComponent<ScreenHandler>().OpenLoginPanel();
-            UIControllerInstance.ManageUserVisiablity(false);
+            UIControllerInstance.ManageUserVisibility(false);
         }
     }
 
@@ -236,14 +236,14 @@ public class GameController : MonoBehaviour
 		Application.Quit();
 	}
 
-	public void OpenChannelListPanel(Categories catergory)
+	public void OpenChannelListPanel(Categories category)
 	{
-        ScreenHandlerInstance.OpenChannelListPanel(catergory);
+        ScreenHandlerInstance.OpenChannelListPanel(category);
 	}
 
-	public void OpenMovieListPanel(Categories catergory, frame8.ScrollRectItemsAdapter.IPTVScroolView_MovieCategory iptv, TypeOfChannels typeOfChannels)
+	public void OpenMovieListPanel(Categories category, frame8.ScrollRectItemsAdapter.IPTVScroolView_MovieCategory iptv, TypeOfChannels typeOfChannels)
     {
-        ScreenHandlerInstance.OpenMovieListPanel(catergory, iptv , typeOfChannels);
+        ScreenHandlerInstance.OpenMovieListPanel(category, iptv , typeOfChannels);
     }
 
     public void CallMovieInfo(string streamId)

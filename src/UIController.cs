@@ -42,7 +42,7 @@ public class UIController : MonoBehaviour
         return nickNameInput.text;
     }
 
-    public void ManageUserVisiablity(bool visible)
+    public void ManageUserVisibility(bool visible)
     {
         manageUserButton.SetActive(visible);
     }
