@@ -14,7 +14,7 @@ public class Categorys : MonoBehaviour
     {
         this.mCategories = mCategories;
         categoryNameTxt.text = categoryName;
-        categoryChannelNumberTxt.text = categoryChannelNumber.ToString();
+        categoryChannelNumberTxt.text = categoryChannelNumber;
 
         // Only "Live" and "Movie" attach a click handler; any other Type, including null, leaves
         // the button without one.
