@@ -52,14 +52,8 @@ JToken Answer(NameValueCollection query)
                 ["movie_data"] = data["get_vod_streams"].FirstOrDefault(m => (string)m["stream_id"] == query["vod_id"])
             };
         case "get_series_info":
-            return new JObject
-            {
-                ["info"] = data["get_series"].FirstOrDefault(s => (string)s["series_id"] == query["series_id"]),
-                ["episodes"] = data["episodes"][query["series_id"]]
-            };
+            return new JObject { ["episodes"] = data["episodes"][query["series_id"]] };
         default:
-            var list = data[query["action"]] as JArray;
-            return list == null ? new JArray()
-                : new JArray(list.Where(e => query["category_id"] == null || (string)e["category_id"] == query["category_id"]));
+            return data[query["action"]] as JArray ?? new JArray();
     }
 }
